@@ -783,6 +783,31 @@ public class ImplementController : MonoBehaviour
         storage += amount;
         moisture_level = moisture;
     }
+
+    /// <summary>
+    /// Sent to a joining player: the logs and bales lying on this implement are attached to it
+    /// and held still.
+    /// </summary>
+    [PunRPC]
+    void SyncAttachObjectsTrailer(int attach_index)
+    {
+        attached_PVs.Clear();
+        foreach (List<Transform> objects in new[] { LC.SmallLogs, LC.MediumLogs, LC.LargeLogs, LC.RoundBalesHay, LC.SquareBalesHay, LC.RoundBalesStraw, LC.SquareBalesStraw })
+        {
+            foreach (Transform t in objects)
+            {
+                if (Vector3.Distance(t.position, transform.position) < 3f)
+                {
+                    attached_PVs.Add(t.GetComponent<PhotonView>());
+                    Rigidbody object_rb = t.GetComponent<Rigidbody>();
+                    if (object_rb != null)
+                    {
+                        object_rb.isKinematic = true;
+                    }
+                }
+            }
+        }
+    }
     public float sled_pull_distance;
     public float mpSyncImplementDataTimer;
 }

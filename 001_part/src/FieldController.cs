@@ -1,0 +1,73 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// One 256 by 256 square of the map, from its transform's corner: whether it is owned, and its
+/// crop grid, one ushort a unit square, which the master sends to the players on it.
+/// </summary>
+public class FieldController : MonoBehaviour {
+    public enum CropType { corn, wheat, soybeans, barley, silage, hay }
+
+    public bool is_purchased;
+    public Transform purchase_transform;
+    public float purchase_price;
+    public PhotonView PV;
+    public ushort[,] crop_grid = new ushort[256, 256];
+    public int chunk_size = 4096;
+    bool grid_changed;
+    byte[][] received_chunks;
+
+    void Awake() {
+        PV = gameObject.GetComponent<PhotonView>();
+    }
+
+    /// <summary>
+    /// Flattens the crop under the wheel; a change made here (not from a sync) goes out with the
+    /// next partial update.
+    /// </summary>
+    public void WheelHarvest(Wheel wheel, bool mp_sync) {
+        int x = Mathf.Clamp(Mathf.FloorToInt(wheel.transform.position.x - transform.position.x), 0, 255);
+        int z = Mathf.Clamp(Mathf.FloorToInt(wheel.transform.position.z - transform.position.z), 0, 255);
+        if (crop_grid[x, z] != 0) {
+            crop_grid[x, z] = 0;
+            grid_changed = grid_changed || !mp_sync;
+        }
+    }
+
+    /// <summary>
+    /// Zips the grid and sends it in chunks to each listed player; a partial update goes out only
+    /// when a tile changed since the last send. This level keeps no weeds or logs per field, so a
+    /// full update carries the grid alone.
+    /// </summary>
+    public void SendFieldData(int[] players, bool full_update, bool send_extras) {
+        if (!full_update && !grid_changed) {
+            return;
+        }
+        grid_changed = false;
+        byte[] raw = new byte[crop_grid.Length * sizeof(ushort)];
+        System.Buffer.BlockCopy(crop_grid, 0, raw, 0, raw.Length);
+        byte[] data = MultiplayerController.Compress(raw);
+        int count = (data.Length + chunk_size - 1) / chunk_size;
+        for (int i = 0; i < count; i++) {
+            byte[] chunk = data.Skip(i * chunk_size).Take(chunk_size).ToArray();
+            foreach (int id in players) {
+                PV.RPC("ReceiveFieldData", PhotonPlayer.Find(id), i, count, chunk);
+            }
+        }
+    }
+
+    // Joins the chunks once all have come, unzips them and fills the grid.
+    [PunRPC]
+    void ReceiveFieldData(int index, int count, byte[] chunk) {
+        if (received_chunks == null || received_chunks.Length != count) {
+            received_chunks = new byte[count][];
+        }
+        received_chunks[index] = chunk;
+        if (received_chunks.Any(c => c == null)) {
+            return;
+        }
+        byte[] raw = MultiplayerController.Decompress(received_chunks.SelectMany(c => c).ToArray());
+        received_chunks = null;
+        System.Buffer.BlockCopy(raw, 0, crop_grid, 0, System.Math.Min(raw.Length, crop_grid.Length * sizeof(ushort)));
+    }
+}
