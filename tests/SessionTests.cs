@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -6,8 +5,6 @@ using Xunit;
 
 public class SessionTests
 {
-    public static void NoErrors() => Assert.Empty(Debug.messages.Where(m => m.StartsWith("Exception") || m.StartsWith("Error")));
-
     [Fact]
     public void SinglePlayerLoadsOnceAndOpensTheLevel()
     {
@@ -22,6 +19,6 @@ public class SessionTests
         Assert.Equal("Tractor", Assert.Single(LC.Vehicles).name);
         Assert.Equal("Livestock Trailer", Assert.Single(LC.Implements).name);
         Assert.True(PhotonNetwork.offlineMode && PhotonNetwork.inRoom && !LC.playing_multiplayer);
-        NoErrors();
+        Play.NoErrors();
     }
 }
