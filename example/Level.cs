@@ -160,7 +160,12 @@ public static class Level
         {
             VP.wheels[i] = Make("Wheel " + i, position + new Vector3(i % 2 == 0 ? -1f : 1f, 0f, i < 2 ? -1f : 1f), go.transform).AddComponent<Wheel>();
         }
-        go.AddComponent<EquipmentOptions>().body = go.AddComponent<MeshRenderer>();
+        EquipmentOptions EO = go.AddComponent<EquipmentOptions>();
+        EO.body = go.AddComponent<MeshRenderer>();
+        EO.wheel_sets = new[] { Make("Wheel Set 0", position, go.transform), Make("Wheel Set 1", position, go.transform) };
+        EO.wheel_sets[1].SetActive(false);
+        EO.tracks = Make("Tracks", position, go.transform);
+        EO.tracks.SetActive(false);
         return go;
     }
 
@@ -172,7 +177,10 @@ public static class Level
         VC.max_fuel_level = 200f;
         VC.fuel_level = 200f;
         VC.loader_attached = true;
-        go.GetComponent<EquipmentOptions>().saved_loader = true;
+        EquipmentOptions EO = go.GetComponent<EquipmentOptions>();
+        EO.saved_loader = true;
+        EO.fuel_tank = Make("Fuel Tank", position, go.transform);
+        EO.fuel_tank.SetActive(false);
         go.AddComponent<BucketController>().bucket_size = 100f;
 
         GameObject loader = Make("Loader", position + new Vector3(0f, 1f, 2f), go.transform);

@@ -15,6 +15,23 @@ static class Play
         return LC;
     }
 
+    // Joins room ABCD, which another device hosts; the host's implements arrive as network objects.
+    public static LevelController Join(LevelController LC = null)
+    {
+        LC = LC ?? Level.Build();
+        PhotonNetwork.HostElsewhere("ABCD", "Host");
+        Level.Run(0.1f);
+        LC.IC.JoinGameIDInput.text = "ABCD";
+        LC.IC.JoinGameNameInput.text = "Bob";
+        LC.IC.JoinMPGame();
+        Level.Run(0.2f);
+        foreach (ImplementController implement in Object.FindObjectsOfType<ImplementController>())
+        {
+            implement.gameObject.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo { sender = PhotonNetwork.masterClient });
+        }
+        return LC;
+    }
+
     public static VehicleController Drive(LevelController LC)
     {
         LC.IC.ButtonEnterVehicle();
