@@ -681,6 +681,7 @@ public class MultiplayerController : MonoBehaviour
 			}
 
 			//hitch the implement to the wagon hitch
+			LC.Implements[index].nearby_trailer = LC.Implements[index2];
 			LC.Implements[index].ConnectTrailer(true);
 		}
 		catch
