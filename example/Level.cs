@@ -234,6 +234,9 @@ public static class Level
         GameObject throttle = Make("ThrottleSlider", Vector3.zero);
         IC.ThrottleSlider = throttle.AddComponent<Slider>();
         IC.ThrottleSliderScript = throttle.AddComponent<ThrottleSlider>();
+        IC.ThrottleSliderScript.position = 0.5f;
+        IC.ThrottleSliderScript.top_position = 0.9f;
+        IC.ThrottleSlider.value = 0.5f;
         IC.map_field_tiles = new Image[16];
         for (int i = 0; i < 16; i++)
         {

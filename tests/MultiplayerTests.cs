@@ -126,6 +126,13 @@ public class MultiplayerTests
         Assert.Same(wagon, trailer.connected_trailer);
         MC.Receive(master, "DisconnectImplementMultiplayer", tractor.PV.viewID);
         Assert.False(trailer.is_connected || tractor.connected_implement != null);
+
+        GameObject bale = PhotonNetwork.Instantiate("FUSA_Square_Bale_Hay", trailer.transform.position + Vector3.up, Quaternion.identity, 0);
+        bale.AddComponent<Rigidbody>();
+        LC.SquareBalesHay.Add(bale.transform);
+        trailer.PV.Receive(master, "SyncAttachObjectsTrailer", 0);
+        Assert.Same(bale.GetComponent<PhotonView>(), Assert.Single(trailer.attached_PVs));
+        Assert.True(bale.GetComponent<Rigidbody>().isKinematic);
         Play.NoErrors();
     }
 
