@@ -12,7 +12,7 @@ public abstract class ES2Type
 
     public abstract void Write(object data, ES2Writer writer);
     public abstract object Read(ES2Reader reader);
-    public virtual void Read(ES2Reader reader, object c) { }
+    public abstract void Read(ES2Reader reader, object c);
 
     // A component read without a target comes on a new object.
     public T GetOrCreate<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
