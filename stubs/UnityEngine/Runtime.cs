@@ -39,7 +39,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static string GetString(string key, string default_value = "") => values.TryGetValue(key, out object v) && v is string s ? s : default_value;
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
     }
@@ -74,7 +73,6 @@ namespace UnityEngine
         public Color color = Color.white;
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string property, float value) { floats[property] = value; }
-        public float GetFloat(string property) => floats.TryGetValue(property, out float v) ? v : 0f;
     }
 
     public class Renderer : Component
