@@ -157,6 +157,15 @@ public class HudTests
         Play.Frame();
         Assert.True(IC.DLC4_Purchased.activeSelf && IC.DLC15_Purchased.activeSelf && !IC.buttonDLCALL.activeSelf);
 
+        IC.MenuMarketPanel.SetActive(true);
+        IC.ServicesPanel.SetActive(true);
+        LC.grain_platform.storage_corn = 600000f;
+        LC.grain_platform.storage_barley = 1000000000f;
+        LC.CropDusterPlane.gameObject.SetActive(true);
+        Play.Frame();
+        Assert.Equal("1.5K\n0\n0\n2.5M", IC.MarketGrainPlatformStorage.text);
+        Assert.True(IC.CD_Hired.activeSelf);
+
         Level.Run(2.2f);
         Assert.True(IC.map_update_timer < 2f);
         Assert.Equal(Color.green, IC.map_field_tiles[1].color);
