@@ -28,6 +28,7 @@ public class HandlerTests
         IC.ButtonConnectImplement();
         IC.ButtonChangeCamera();
         Assert.Same(tractor.connected_implement.transform, LC.ExternalCamera.target);
+        IC.ButtonDisconnectImplement();
         IC.ButtonChangeCamera();
         Assert.Same(tractor.transform, LC.ExternalCamera.target);
 
@@ -57,6 +58,16 @@ public class HandlerTests
         Assert.True(trailer.is_connected && trailer.connected_vehicle == tractor);
         Assert.Same(trailer.rb, tractor.GetComponent<ConfigurableJoint>().connectedBody);
 
+        // The rear hitch is taken: a blade beside it is not offered and does not replace the trailer.
+        ImplementController blade = Level.AddImplement("Box Blade", Level.home + new Vector3(2f, 0f, -34.9f), ImplementController.EquipmentType.cultivator, ImplementController.HitchType.threept_3);
+        LC.Implements.Add(blade);
+        Play.Frame();
+        Assert.Null(tractor.nearby_implement);
+        IC.ButtonConnectImplement();
+        Assert.Same(trailer, tractor.connected_implement);
+        Assert.Null(blade.connected_vehicle);
+        blade.transform.position = Level.home;
+
         Play.Frame();
         Assert.Same(wagon, trailer.nearby_trailer);
         IC.ButtonConnectSecondImplement();
@@ -83,6 +94,15 @@ public class HandlerTests
         Play.Frame();
         Assert.Null(trailer.connected_vehicle);
         Assert.Null(tractor.GetComponent<ConfigurableJoint>());
+
+        // The semi with its lowboy goes to another truck, which tows both.
+        VehicleController truck = Level.AddVehicle("Truck", Level.home + new Vector3(2.3f, 0f, -30f));
+        LC.Vehicles.Add(truck);
+        IC.ButtonChangeVehicle();
+        Play.Frame();
+        IC.ButtonConnectImplement();
+        Assert.Same(trailer, truck.connected_implement);
+        Assert.Same(truck, lowboy.connected_vehicle);
         Play.NoErrors();
     }
 
@@ -109,14 +129,28 @@ public class HandlerTests
         Assert.Equal(200f, tractor.fuel_level);
         Assert.Equal(850f, LC.PlayerMoney);
 
+        ImplementController implement = tractor.connected_implement;
+        implement.equipment_type = ImplementController.EquipmentType.fert_spreader;
         IC.ButtonRefillFert();
-        Assert.Equal(0, tractor.connected_implement.storage);
+        Assert.Equal(0, implement.storage);
         tractor.transform.position = LC.fertilizer_point.position;
         Play.Frame();
-        tractor.connected_implement.storage = 600;
+        implement.storage = 600;
         IC.ButtonRefillFert();
-        Assert.Equal(1000, tractor.connected_implement.storage);
+        Assert.Equal(1000, implement.storage);
         Assert.Equal(450f, LC.PlayerMoney);
+
+        // Only what carries fertilizer is filled; on foot neither pump nor tank is offered.
+        implement.equipment_type = ImplementController.EquipmentType.trailer;
+        implement.storage = 600;
+        IC.ButtonRefillFert();
+        Assert.Equal(600, implement.storage);
+        IC.ButtonExitVehicle();
+        Play.Frame();
+        Assert.False(LC.show_fill_fertilizer);
+        LC.Player.transform.position = LC.fuel_point.position;
+        Play.Frame();
+        Assert.False(LC.show_fuel);
     }
 
     [Fact]
@@ -140,7 +174,10 @@ public class HandlerTests
         tractor.dirt_level = 1f;
         IC.ButtonGardenHose();
         Assert.Equal(1f, tractor.dirt_level);
-        LC.hydrant_point.position = LC.Player.transform.position;
+        LC.hydrant_point.position = tractor.transform.position;
+        Play.Drive(LC);
+        Assert.False(LC.show_hydrants);
+        IC.ButtonExitVehicle();
         Play.Frame();
         IC.ButtonGardenHose();
         Assert.Equal(0f, tractor.dirt_level);
@@ -152,9 +189,11 @@ public class HandlerTests
         LC.Player.transform.position = tree.position + new Vector3(1f, 0f, 0f);
         Play.Frame();
         IC.ButtonChainsaw();
+        Assert.False(tree.gameObject.activeSelf);
+        Level.Run(0.5f);
+        IC.ButtonChainsaw();
         Level.Run(2.5f);
         Assert.Equal(tree.localScale, Assert.Single(LC.LargeLogs).localScale);
-        Assert.False(tree.gameObject.activeSelf);
         Play.NoErrors();
     }
 
@@ -162,13 +201,15 @@ public class HandlerTests
     public void AttachTrailerDealershipPurchasesAndPanels()
     {
         LevelController LC = Level.Build();
-        VehicleController truck = Level.AddVehicle("Truck", Level.home + new Vector3(2f, 0f, -27.5f));
+        VehicleController truck = Level.AddVehicle("Truck", Level.home + new Vector3(2f, 0f, -20f));
         InterfaceController IC = Play.Start(LC).IC;
         VehicleController tractor = Play.Drive(LC);
-        IC.ButtonAttachTrailer();
-        Assert.False(tractor.is_attached_trailer);
-        tractor.show_trailer_attach = true;
-        IC.ButtonAttachTrailer();
+        Play.Press(Play.pad.Action2);
+        Assert.False(tractor.show_trailer_attach || tractor.is_attached_trailer);
+        truck.transform.position = Level.home + new Vector3(2f, 0f, -27.5f);
+        Level.Run(0.1f);
+        Assert.True(IC.labelAttachTrailer.activeSelf);
+        Play.Press(Play.pad.Action2);
         Assert.True(tractor.is_attached_trailer);
         Assert.Same(truck.GetComponent<Rigidbody>(), tractor.GetComponent<HingeJoint>().connectedBody);
         IC.ButtonAttachTrailer();

@@ -160,10 +160,10 @@ public class HudTests
         IC.MenuMarketPanel.SetActive(true);
         IC.ServicesPanel.SetActive(true);
         LC.grain_platform.storage_corn = 600000f;
-        LC.grain_platform.storage_barley = 1000000000f;
+        LC.grain_platform.storage_barley = 399990000f;
         LC.CropDusterPlane.gameObject.SetActive(true);
         Play.Frame();
-        Assert.Equal("1.5K\n0\n0\n2.5M", IC.MarketGrainPlatformStorage.text);
+        Assert.Equal("1.5K\n0\n0\n1.0M", IC.MarketGrainPlatformStorage.text);
         Assert.True(IC.CD_Hired.activeSelf);
 
         Level.Run(2.2f);
@@ -192,6 +192,8 @@ public class HudTests
         Assert.Equal(-0.4f, CrossPlatformInputManager.GetAxis("PinchValue"));
         Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Look_Y"));
         Play.pad.RightBumper.Set(0f);
+        Play.Frame();
+        Assert.Equal(0f, CrossPlatformInputManager.GetAxis("PinchValue"));
 
         Play.Press(Play.pad.Action4);
         Assert.True(LC.is_driving);

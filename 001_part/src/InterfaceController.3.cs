@@ -118,9 +118,10 @@ public partial class InterfaceController : MonoBehaviour
 
     public void ButtonChangeCamera()
     {
-        if (LC.is_driving && LC.current_vehicle.connected_implement != null)
+        // With nothing hitched the camera goes back to the vehicle.
+        if (LC.is_driving)
         {
-            Transform implement = LC.current_vehicle.connected_implement.transform;
+            Transform implement = LC.current_vehicle.connected_implement != null ? LC.current_vehicle.connected_implement.transform : LC.current_vehicle.transform;
             LC.ExternalCamera.target = LC.ExternalCamera.target == implement ? LC.current_vehicle.transform : implement;
         }
     }
@@ -214,9 +215,9 @@ public partial class InterfaceController : MonoBehaviour
 
     public void ButtonRefillFert()
     {
-        if (LC.is_driving && LC.show_fill_fertilizer && LC.current_vehicle.connected_implement != null)
+        ImplementController implement = LC.is_driving ? LC.current_vehicle.connected_implement : null;
+        if (LC.show_fill_fertilizer && implement != null && (implement.equipment_type == ImplementController.EquipmentType.fert_spreader || implement.equipment_type == ImplementController.EquipmentType.anhydrous_trailer))
         {
-            ImplementController implement = LC.current_vehicle.connected_implement;
             if (LC.SubtractMoney((implement.max_storage - implement.storage) * fertilizer_price))
             {
                 implement.storage = implement.max_storage;
@@ -254,6 +255,8 @@ public partial class InterfaceController : MonoBehaviour
         int log_type = tree.localScale.y < 1f ? 0 : tree.localScale.y < 1.5f ? 1 : 2;
         int woods_num = tree.parent == LC.WoodsOneLogTreesRoot ? 1 : 2;
         LC.MC.StartCoroutine(LC.MC.MPSpawnLog(log, log_type, woods_num, tree.GetSiblingIndex()));
+        // The log stands in the tree's place until the master takes the tree down everywhere.
+        tree.gameObject.SetActive(false);
     }
 
     // Ties the vehicle in reach to the one beside it with a rope, or unties it.
@@ -378,11 +381,12 @@ public partial class InterfaceController : MonoBehaviour
 
     public string FormatNumber(float value)
     {
-        if (value >= 1000000f)
+        // The unit is chosen by the value as it is shown, so 999,975 is "1.0M".
+        if (System.Math.Round(value / 1000f, 1, System.MidpointRounding.AwayFromZero) >= 1000)
         {
             return (value / 1000000f).ToString("0.0") + "M";
         }
-        if (value >= 1000f)
+        if (System.Math.Round(value, System.MidpointRounding.AwayFromZero) >= 1000)
         {
             return (value / 1000f).ToString("0.0") + "K";
         }

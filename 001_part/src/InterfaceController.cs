@@ -194,6 +194,10 @@ public partial class InterfaceController : MonoBehaviour
                 CrossPlatformInputManager.SetAxis("PinchValue", InputManager.ActiveDevice.RightStick.Y);
                 CrossPlatformInputManager.SetAxis("Look_Y", 0);
             }
+            else
+            {
+                CrossPlatformInputManager.SetAxis("PinchValue", 0);
+            }
 
             // Holding the left bumper disables the external camera. The left bumper is also the
             // modifier that turns the face buttons into ButtonAction1 to ButtonAction4 below, and

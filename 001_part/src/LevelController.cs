@@ -59,9 +59,9 @@ public class LevelController : MonoBehaviour {
             }
         }
         near_tree = !is_driving && NearestTree(from) != null;
-        show_hydrants = hydrant_point != null && Vector3.Distance(from, hydrant_point.position) < reach;
-        show_fuel = fuel_point != null && Vector3.Distance(from, fuel_point.position) < reach;
-        show_fill_fertilizer = fertilizer_point != null && Vector3.Distance(from, fertilizer_point.position) < reach;
+        show_hydrants = !is_driving && hydrant_point != null && Vector3.Distance(from, hydrant_point.position) < reach;
+        show_fuel = is_driving && fuel_point != null && Vector3.Distance(from, fuel_point.position) < reach;
+        show_fill_fertilizer = is_driving && fertilizer_point != null && Vector3.Distance(from, fertilizer_point.position) < reach;
         show_disconnect_rope = nearby_vehicle != null && nearby_vehicle.is_towed;
         show_connect_rope = nearby_vehicle != null && !nearby_vehicle.is_towed && VehicleBeside(nearby_vehicle) != null;
     }

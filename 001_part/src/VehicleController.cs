@@ -37,21 +37,26 @@ public class VehicleController : MonoBehaviour {
         // uses for a second trailer.
         nearby_implement = null;
         foreach (ImplementController C in LC.Implements) {
-            if (nearby_implement == null && C.connected_vehicle == null && Vector3.Distance(HitchFor(C).position, C.hitch.position) < 0.9f) {
+            Transform hitch = HitchFor(C);
+            if (nearby_implement == null && C.connected_vehicle == null && hitch != null && Vector3.Distance(hitch.position, C.hitch.position) < 0.9f) {
                 nearby_implement = C;
             }
         }
+        // Another vehicle beside the driven one, the condition ButtonAttachTrailer uses.
+        show_trailer_attach = is_driving && (is_attached_trailer || LC.VehicleBeside(this) != null);
     }
 
-    // The loader's attachment point takes loader implements; otherwise the nearest hitch.
+    // The loader's attachment point takes loader implements; otherwise the nearest hitch. Only a
+    // hitch whose place (rear, front, loader) is free; null when there is none.
     Transform HitchFor(ImplementController implement) {
         if (loader_attached && LoaderControls != null && implement.hitch_type == ImplementController.HitchType.tractor_loader) {
-            return LoaderControls.attachment_point;
+            return LoaderControls.connected_implement == null ? LoaderControls.attachment_point : null;
         }
-        Transform nearest = hitches.Length > 0 ? hitches[0] : transform;
-        foreach (Transform h in hitches) {
-            if (Vector3.Distance(h.position, implement.hitch.position) < Vector3.Distance(nearest.position, implement.hitch.position)) {
-                nearest = h;
+        Transform nearest = hitches.Length == 0 && connected_implement == null ? transform : null;
+        for (int i = 0; i < hitches.Length; i++) {
+            bool free = (i == 1 ? fh_connected_implement : connected_implement) == null;
+            if (free && (nearest == null || Vector3.Distance(hitches[i].position, implement.hitch.position) < Vector3.Distance(nearest.position, implement.hitch.position))) {
+                nearest = hitches[i];
             }
         }
         return nearest;
@@ -59,6 +64,9 @@ public class VehicleController : MonoBehaviour {
 
     public void ConnectImplement(ImplementController implement, bool mp_sync) {
         Transform hitch = HitchFor(implement);
+        if (hitch == null) {
+            return;
+        }
         if (LC.playing_multiplayer && mp_sync == false) {
             implement.PV.TransferOwnership(PhotonNetwork.player);
             LC.MC.photonView.RPC("ConnectImplementMultiplayer", PhotonTargets.Others, PV.viewID, implement.PV.viewID);
@@ -85,6 +93,9 @@ public class VehicleController : MonoBehaviour {
         }
         implement.connected_vehicle = this;
         implement.is_connected = true;
+        if (implement.connected_trailer != null) {
+            implement.connected_trailer.connected_vehicle = this;
+        }
     }
 
     /// <summary>
