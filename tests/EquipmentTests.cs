@@ -93,7 +93,16 @@ public class EquipmentTests
     [Fact]
     public void LoaderAnglesGoToOtherPlayersAtMostFourTimesASecond()
     {
-        LevelController LC = Level.Build();
+        // A client who drives works the loader and sends its angles.
+        LevelController LC = Play.Join();
+        CrossPlatformInputManager.SetAxis("Loader_Y", 1f);
+        LoaderController client_loader = Play.Drive(LC).LoaderControls;
+        PhotonNetwork.sent.Clear();
+        Level.Run(1f);
+        Assert.InRange(client_loader.loader_angle, 19f, 22f);
+        Assert.InRange(PhotonNetwork.sent.Count(r => r.method == "SyncLoaderPosition"), 3, 4);
+
+        LC = Level.Build();
         LC.IC.HostGameNameInput.text = "Alice";
         LC.IC.HostMPGame();
         Level.Run(0.2f);

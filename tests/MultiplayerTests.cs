@@ -28,25 +28,27 @@ public class MultiplayerTests
                 far.crop_grid[i, j] = (ushort)(100 * Random.Range(0, 11));
             }
         }
-        Wheel wheel = LC.Vehicles[0].VP.wheels[0];
-        farm.crop_grid[Mathf.FloorToInt(wheel.transform.position.x - 256f), Mathf.FloorToInt(wheel.transform.position.z - 256f)] = 300;
-        farm.WheelHarvest(wheel, false);
+        farm.crop_grid[10, 10] = 300;
         PhotonNetwork.sent.Clear();
         LC.MC.field_timer = 0f;
         Level.Run(2.05f);
         SentRPC[] to_bob = PhotonNetwork.sent.Where(r => r.target == bob).ToArray();
         Assert.True(to_bob.Length > 1);
         Assert.All(to_bob, r => Assert.Same(far.PV, r.view));
-        Assert.Contains(PhotonNetwork.sent, r => r.target == cy);
-        Assert.All(PhotonNetwork.sent.Where(r => r.target == cy), r => Assert.Same(farm.PV, r.view));
         foreach (SentRPC chunk in to_bob)
         {
             LC.FieldControllers[13].PV.Receive(PhotonNetwork.player, chunk.method, chunk.args);
         }
         Assert.Equal(far.crop_grid, LC.FieldControllers[13].crop_grid);
+        // Cy, new on his home field, gets its current tiles; the next round sends Bob his again.
+        foreach (SentRPC chunk in PhotonNetwork.sent.Where(r => r.target == cy))
+        {
+            LC.FieldControllers[14].PV.Receive(PhotonNetwork.player, chunk.method, chunk.args);
+        }
+        Assert.Equal(farm.crop_grid, LC.FieldControllers[14].crop_grid);
         PhotonNetwork.sent.Clear();
         Level.Run(2.05f);
-        Assert.DoesNotContain(PhotonNetwork.sent, r => r.method == "ReceiveFieldData");
+        Assert.Equal(to_bob.Length, PhotonNetwork.sent.Count(r => r.target == bob));
 
         LC.MC.weather_timer = LC.MC.weather_timer_length;
         Play.Frame();
@@ -67,7 +69,7 @@ public class MultiplayerTests
         LC.SmallLogs.AddRange(new[] { near.transform, away.transform });
         grapple.equipment_type = ImplementController.EquipmentType.log_grapple;
         LC.Vehicles[0].ConnectImplement(grapple, true);
-        LC.Vehicles[0].is_mp_driven = true;
+        LC.Vehicles[0].PV.Receive(cy, "SyncMPDriven", true);
         grapple.PV.TransferOwnership(cy);
         Play.Frame();
         Assert.Same(cy, near.GetComponent<PhotonView>().owner);
@@ -129,7 +131,6 @@ public class MultiplayerTests
 
         GameObject bale = PhotonNetwork.Instantiate("FUSA_Square_Bale_Hay", trailer.transform.position + Vector3.up, Quaternion.identity, 0);
         bale.AddComponent<Rigidbody>();
-        LC.SquareBalesHay.Add(bale.transform);
         trailer.PV.Receive(master, "SyncAttachObjectsTrailer", 0);
         Assert.Same(bale.GetComponent<PhotonView>(), Assert.Single(trailer.attached_PVs));
         Assert.True(bale.GetComponent<Rigidbody>().isKinematic);
@@ -157,9 +158,21 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void AClientsLogIsSpawnedByTheMaster()
+    public void AClientsLogAndFuelGoThroughTheMaster()
     {
         LevelController LC = Play.Join();
+        VehicleController tractor = Play.Drive(LC);
+        Assert.Equal(PhotonTargets.All, PhotonNetwork.sent.Single(r => r.method == "SyncMPDriven" && r.view == tractor.PV).target);
+        tractor.transform.position = LC.fuel_point.position;
+        tractor.fuel_level = 50f;
+        Play.Frame();
+        LC.IC.ButtonRefillFuel();
+        Assert.Equal(200f, tractor.fuel_level);
+        Assert.Equal(100000f, LC.PlayerMoney);
+        SentRPC purchase = PhotonNetwork.sent.Single(r => r.method == "ClientPurchaseFuelFertSeed");
+        Assert.Equal((PhotonTargets.MasterClient, 150f), ((PhotonTargets)purchase.target, (float)purchase.args[0]));
+        LC.IC.ButtonExitVehicle();
+
         Transform tree = LC.WoodsOneLogTreesRoot.GetChild(1);
         LC.Player.transform.position = tree.position;
         Play.Frame();
@@ -172,6 +185,8 @@ public class MultiplayerTests
         LC = Host();
         PhotonPlayer bob = PhotonNetwork.PlayerJoins("Bob");
         Play.Frame();
+        LC.MC.photonView.Receive(bob, "ClientPurchaseFuelFertSeed", purchase.args);
+        Assert.Equal(100000f - 150f, LC.PlayerMoney);
         LC.MC.photonView.Receive(bob, "MasterSpawnLog", request.args);
         Assert.Equal(tree.localScale, Assert.Single(LC.MediumLogs).localScale);
         Assert.False(LC.WoodsOneLogTreesRoot.GetChild(1).gameObject.activeSelf);

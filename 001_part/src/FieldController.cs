@@ -14,36 +14,24 @@ public class FieldController : MonoBehaviour {
     public PhotonView PV;
     public ushort[,] crop_grid = new ushort[256, 256];
     public int chunk_size = 4096;
-    bool grid_changed;
     byte[][] received_chunks;
 
     void Awake() {
         PV = gameObject.GetComponent<PhotonView>();
     }
 
-    /// <summary>
-    /// Flattens the crop under the wheel; a change made here (not from a sync) goes out with the
-    /// next partial update.
-    /// </summary>
+    // Flattens the crop under the wheel; the master's next field round sends it on.
     public void WheelHarvest(Wheel wheel, bool mp_sync) {
         int x = Mathf.Clamp(Mathf.FloorToInt(wheel.transform.position.x - transform.position.x), 0, 255);
         int z = Mathf.Clamp(Mathf.FloorToInt(wheel.transform.position.z - transform.position.z), 0, 255);
-        if (crop_grid[x, z] != 0) {
-            crop_grid[x, z] = 0;
-            grid_changed = grid_changed || !mp_sync;
-        }
+        crop_grid[x, z] = 0;
     }
 
     /// <summary>
-    /// Zips the grid and sends it in chunks to each listed player; a partial update goes out only
-    /// when a tile changed since the last send. This level keeps no weeds or logs per field, so a
-    /// full update carries the grid alone.
+    /// Zips the grid, the current tile states, and sends it in chunks to each listed player. This
+    /// level keeps no weeds or logs per field, so a full update carries the grid alone.
     /// </summary>
     public void SendFieldData(int[] players, bool full_update, bool send_extras) {
-        if (!full_update && !grid_changed) {
-            return;
-        }
-        grid_changed = false;
         byte[] raw = new byte[crop_grid.Length * sizeof(ushort)];
         System.Buffer.BlockCopy(crop_grid, 0, raw, 0, raw.Length);
         byte[] data = MultiplayerController.Compress(raw);

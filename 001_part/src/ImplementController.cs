@@ -785,25 +785,23 @@ public class ImplementController : MonoBehaviour
     }
 
     /// <summary>
-    /// Sent to a joining player: the logs and bales lying on this implement are attached to it
-    /// and held still.
+    /// Sent to a joining player: the network objects lying on this implement, logs and bales
+    /// whoever spawned them, are attached to it and held still.
     /// </summary>
     [PunRPC]
     void SyncAttachObjectsTrailer(int attach_index)
     {
         attached_PVs.Clear();
-        foreach (List<Transform> objects in new[] { LC.SmallLogs, LC.MediumLogs, LC.LargeLogs, LC.RoundBalesHay, LC.SquareBalesHay, LC.RoundBalesStraw, LC.SquareBalesStraw })
+        foreach (PhotonView view in FindObjectsOfType<PhotonView>())
         {
-            foreach (Transform t in objects)
+            Transform t = view.transform;
+            if (Vector3.Distance(t.position, transform.position) < 3f && t.root.GetComponent<VehicleController>() == null && t.root.GetComponent<ImplementController>() == null)
             {
-                if (Vector3.Distance(t.position, transform.position) < 3f)
+                attached_PVs.Add(view);
+                Rigidbody object_rb = t.GetComponent<Rigidbody>();
+                if (object_rb != null)
                 {
-                    attached_PVs.Add(t.GetComponent<PhotonView>());
-                    Rigidbody object_rb = t.GetComponent<Rigidbody>();
-                    if (object_rb != null)
-                    {
-                        object_rb.isKinematic = true;
-                    }
+                    object_rb.isKinematic = true;
                 }
             }
         }

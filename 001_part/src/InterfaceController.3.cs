@@ -79,10 +79,15 @@ public partial class InterfaceController : MonoBehaviour
         LC.current_vehicle = vehicle;
         LC.is_driving = true;
         vehicle.is_driving = true;
+        // The others, the master among them, see who drives; the driver works the loader too.
         if (LC.playing_multiplayer)
         {
-            vehicle.is_mp_driven = true;
+            vehicle.PV.RPC("SyncMPDriven", PhotonTargets.All, true);
             vehicle.PV.TransferOwnership(PhotonNetwork.player);
+            if (vehicle.LoaderControls != null)
+            {
+                vehicle.LoaderControls.GetComponent<PhotonView>().TransferOwnership(PhotonNetwork.player);
+            }
         }
         LC.Player.SetActive(false);
         LC.ExternalCamera.target = vehicle.transform;
@@ -97,7 +102,10 @@ public partial class InterfaceController : MonoBehaviour
         }
         VehicleController vehicle = LC.current_vehicle;
         vehicle.is_driving = false;
-        vehicle.is_mp_driven = false;
+        if (LC.playing_multiplayer)
+        {
+            vehicle.PV.RPC("SyncMPDriven", PhotonTargets.All, false);
+        }
         LC.is_driving = false;
         LC.current_vehicle = null;
         LC.Player.transform.position = vehicle.transform.TransformPoint(new Vector3(-2f, 0f, 0f));
@@ -206,7 +214,7 @@ public partial class InterfaceController : MonoBehaviour
         if (LC.is_driving && LC.show_fuel)
         {
             VehicleController vehicle = LC.current_vehicle;
-            if (LC.SubtractMoney((vehicle.max_fuel_level - vehicle.fuel_level) * fuel_price))
+            if (PayFuelFert((vehicle.max_fuel_level - vehicle.fuel_level) * fuel_price))
             {
                 vehicle.fuel_level = vehicle.max_fuel_level;
             }
@@ -218,11 +226,22 @@ public partial class InterfaceController : MonoBehaviour
         ImplementController implement = LC.is_driving ? LC.current_vehicle.connected_implement : null;
         if (LC.show_fill_fertilizer && implement != null && (implement.equipment_type == ImplementController.EquipmentType.fert_spreader || implement.equipment_type == ImplementController.EquipmentType.anhydrous_trailer))
         {
-            if (LC.SubtractMoney((implement.max_storage - implement.storage) * fertilizer_price))
+            if (PayFuelFert((implement.max_storage - implement.storage) * fertilizer_price))
             {
                 implement.storage = implement.max_storage;
             }
         }
+    }
+
+    // In a multiplayer game the money is the master's: a client's purchase is taken from it there.
+    bool PayFuelFert(float cost)
+    {
+        if (LC.playing_multiplayer && !PhotonNetwork.isMasterClient)
+        {
+            LC.MC.photonView.RPC("ClientPurchaseFuelFertSeed", PhotonTargets.MasterClient, cost);
+            return true;
+        }
+        return LC.SubtractMoney(cost);
     }
 
     public void ButtonGardenHose()

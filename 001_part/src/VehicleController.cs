@@ -62,6 +62,12 @@ public class VehicleController : MonoBehaviour {
         return nearest;
     }
 
+    // Whether a player in a multiplayer game drives this vehicle, told to every copy.
+    [PunRPC]
+    void SyncMPDriven(bool driven) {
+        is_mp_driven = driven;
+    }
+
     public void ConnectImplement(ImplementController implement, bool mp_sync) {
         Transform hitch = HitchFor(implement);
         if (hitch == null) {
