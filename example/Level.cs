@@ -214,6 +214,7 @@ public static class Level
         IC.attachment_rb = go.GetComponent<Rigidbody>();
         IC.max_storage = 1000;
         IC.mass_storage_increase = 2000f;
+        IC.body_smr = go.GetComponent<MeshRenderer>();
         IC.drag_active_increase = 0.5f;
         if (type == ImplementController.EquipmentType.trailer)
         {

@@ -108,8 +108,10 @@ public static class PhotonNetwork
         player = new PhotonPlayer("");
     }
 
+    // Refused while already connected.
     public static bool ConnectUsingSettings(string game_version)
     {
+        if (connected) return false;
         connected = true;
         Engine.Post(() => Engine.Broadcast("OnConnectedToMaster"));
         return true;
@@ -129,8 +131,10 @@ public static class PhotonNetwork
 
     public static bool CreateRoom(string room_name) => JoinOrCreateRoom(room_name, new RoomOptions(), null);
 
+    // Refused while in a room, so a player is in a room at most once.
     public static bool JoinOrCreateRoom(string room_name, RoomOptions options, TypedLobby lobby)
     {
+        if (room != null) return false;
         if (offline || !rooms.TryGetValue(room_name, out Room found))
         {
             found = new Room { name = room_name, options = options, master = player };
@@ -144,9 +148,12 @@ public static class PhotonNetwork
 
     public static bool JoinRoom(string room_name)
     {
-        if (!rooms.TryGetValue(room_name, out Room found) || found.players.Count >= Math.Max((int)found.options.MaxPlayers, 1))
+        if (room != null) return false;
+        bool exists = rooms.TryGetValue(room_name, out Room found);
+        if (!exists || Full(found))
         {
-            Engine.Post(() => Engine.Broadcast("OnPhotonJoinRoomFailed", new object[] { new object[] { (short)32758, "Game does not exist" } }));
+            object[] failure = exists ? new object[] { (short)32765, "Game full" } : new object[] { (short)32758, "Game does not exist" };
+            Engine.Post(() => Engine.Broadcast("OnPhotonJoinRoomFailed", new object[] { failure }));
             return false;
         }
         room = found;
@@ -155,6 +162,10 @@ public static class PhotonNetwork
         return true;
     }
 
+    // A room whose MaxPlayers is 0 has no limit.
+    static bool Full(Room r) => r.options.MaxPlayers > 0 && r.players.Count >= r.options.MaxPlayers;
+
+    // The object comes with a box collider, as its prefab's body would.
     public static GameObject Instantiate(string prefab_name, Vector3 position, Quaternion rotation, byte group)
     {
         GameObject go = new GameObject(prefab_name);
@@ -162,6 +173,7 @@ public static class PhotonNetwork
         go.transform.rotation = rotation;
         go.AddComponent<PhotonView>().TransferOwnership(player);
         go.AddComponent<MeshRenderer>();
+        go.AddComponent<BoxCollider>();
         new GameObject(prefab_name + " Effect").transform.parent = go.transform;
         go.SendMessage("OnPhotonInstantiate", new PhotonMessageInfo { sender = player });
         return go;
@@ -178,8 +190,10 @@ public static class PhotonNetwork
         return hosted;
     }
 
+    // Null, with no callback, when the room is full.
     public static PhotonPlayer PlayerJoins(string player_name)
     {
+        if (Full(room)) return null;
         PhotonPlayer joined = new PhotonPlayer(player_name);
         room.players.Add(joined);
         Engine.Post(() => Engine.Broadcast("OnPhotonPlayerConnected", joined));

@@ -1,5 +1,6 @@
 // Stand-in for the weather and time-of-day system: a calendar clock that runs with game time,
-// the forecast codes and the year's weather tables.
+// the year's weather tables (a code the HUD draws for each morning and afternoon, made at start)
+// and the forecast codes read from them.
 using UnityEngine;
 
 public class WeatherSystem : MonoBehaviour
@@ -13,6 +14,15 @@ public class WeatherSystem : MonoBehaviour
     public float dayLengthHour = 6f, nightLengthHour = 20f;
     public float minutesPerSecond = 1f;
     float minutes;
+
+    void Start()
+    {
+        for (int day = 0; day < 360; day++)
+        {
+            UWF.YearWeather[day] = Random.Range(0, 5);
+            UWF.YearWeatherAfternoon[day] = Random.Range(0, 5);
+        }
+    }
 
     public void LoadTime()
     {
@@ -38,6 +48,11 @@ public class WeatherSystem : MonoBehaviour
             yearCounter++;
         }
         Hour = hourCounter + (minuteCounter + minutes) / 60f;
+        // Today's code and the next day's, from the half day's table.
+        int[] half_day = hourCounter < 12 ? UWF.YearWeather : UWF.YearWeatherAfternoon;
+        int today = (monthCounter - 1) * 30 + dayCounter - 1;
+        weatherForecaster = half_day[today];
+        weatherForecaster_next = half_day[(today + 1) % 360];
     }
 }
 

@@ -33,14 +33,16 @@ public class EquipmentTests
         field.crop_grid[x + 5, z] = 500;
         trailer.storage = trailer.max_storage;
         trailer.is_active = true;
+        trailer.dirt_level = 2f;
         Level.Run(1f);
+        Assert.Equal(1f, trailer.dirt_level);
         Assert.Equal(0, field.crop_grid[x, z]);
         Assert.Equal(500, field.crop_grid[x + 5, z]);
         Assert.Equal(5000f, trailer.rb.mass, 0);
         Assert.Equal(32f, trailer.age, 0);
         Assert.Equal(trailer.drag_active_increase, trailer.rb.drag);
 
-        trailer.transform.position = new Vector3(1100f, 26f, 300f);
+        trailer.transform.position = new Vector3(1024f, 26f, 300f);
         Play.Frame();
         Assert.Equal(Level.home, trailer.transform.position);
         Assert.Contains("Livestock Trailer was sent home", LC.IC.message_array_messages.Values);

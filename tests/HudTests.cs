@@ -77,12 +77,17 @@ public class HudTests
         LC.weather.dayCounter = 5;
         LC.weather.hourCounter = 13;
         LC.weather.minuteCounter = 5;
-        LC.weather.weatherForecaster = 2;
+        // Oct 5 and 6 in the afternoon: rain (as snow), then cloud; Mar 5 in the morning: rain.
+        LC.weather.UWF.YearWeatherAfternoon[274] = 2;
+        LC.weather.UWF.YearWeatherAfternoon[275] = 4;
+        LC.weather.UWF.YearWeather[64] = 2;
         VehicleController tractor = Play.Drive(LC);
+        Play.Frame();
         Assert.Equal("$1,234", IC.header_money_text.text);
         Assert.Equal("Oct 5", IC.header_day_text.text);
         Assert.Equal("1:05", IC.header_clock_text.text);
         Assert.Same(IC.weather_snow, IC.header_weather_icon_1.sprite);
+        Assert.Same(IC.weather_cloudy, IC.header_weather_icon_2.sprite);
         LC.weather.hourCounter = 0;
         LC.weather.minuteCounter = 0;
         LC.weather.monthCounter = 3;
@@ -91,7 +96,7 @@ public class HudTests
         tractor.max_storage = 100;
         tractor.storage = 40;
         tractor.crop_type = FieldController.CropType.wheat;
-        Play.Frame();
+        Level.Run(0.05f);
         Assert.Equal("12:00", IC.header_clock_text.text);
         Assert.Same(IC.weather_raining, IC.header_weather_icon_1.sprite);
         Assert.Equal("22", IC.header_speed_text.text);

@@ -87,9 +87,10 @@ public class LivestockYardTests
         Assert.Equal(94f, LC.PlayerMoney, 3);
         Assert.Equal(new[] { new Vector3(860f, 15.1f, 165f), new Vector3(862f, 15.1f, 165f), new Vector3(862f, 15.1f, 166.3f), new Vector3(860f, 15.1f, 166.3f) }, LC.RoundBalesHay.Select(b => b.position));
         LYC.bale_multiplier[0] = 1f;
+        // The round bales take their room: the square ones go to the next free spot.
         LYC.PurchaseHay(1);
         Assert.Equal(91f, LC.PlayerMoney, 3);
-        Assert.Equal(new[] { new Vector3(860f, 14.5f, 165f), new Vector3(861.4f, 14.5f, 165f), new Vector3(861.4f, 15.5f, 165f), new Vector3(860f, 15.5f, 165f) }, LC.SquareBalesHay.Select(b => b.position));
+        Assert.Equal(new[] { new Vector3(856f, 14.5f, 165f), new Vector3(857.4f, 14.5f, 165f), new Vector3(857.4f, 15.5f, 165f), new Vector3(856f, 15.5f, 165f) }, LC.SquareBalesHay.Select(b => b.position));
 
         Level.Box(Level.Make("Full Lot", new Vector3(846f, 16f, 165f)), new Vector3(40f, 2f, 10f), false);
         Assert.Equal(Vector3.zero, LYC.FindLotSpace());

@@ -108,8 +108,12 @@ public class MultiplayerTests
         PhotonPlayer master = PhotonNetwork.masterClient;
         bool[] owned = new bool[16];
         owned[7] = true;
-        MC.Receive(master, "SyncWeather", 3, 11, 20, 14, 30, new int[360], new int[360], 2f, 0.5f, 0.4f, 0.3f, owned);
+        int[] afternoons = new int[360];
+        afternoons[319] = 3;
+        MC.Receive(master, "SyncWeather", 3, 11, 20, 14, 30, new int[360], afternoons, 2f, 0.5f, 0.4f, 0.3f, owned);
+        Level.Run(0.05f);
         Assert.Equal((11, 20, 14, 30), (LC.weather.monthCounter, LC.weather.dayCounter, LC.weather.hourCounter, LC.weather.minuteCounter));
+        Assert.Same(LC.IC.weather_blizzard, LC.IC.header_weather_icon_1.sprite);
         Assert.True(LC.FieldControllers[7].is_purchased && !LC.FieldControllers[1].is_purchased);
         Assert.Equal(LC.water_height_winter, LC.water.position.y);
 

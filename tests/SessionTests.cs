@@ -41,6 +41,7 @@ public class MultiplayerSessionTests
 
         IC.HostGameNameInput.text = "Alice";
         IC.HostMPGame();
+        IC.HostMPGame();
         Play.Frame();
         Assert.Equal("Hosting Game...", IC.SM_Status.text);
         Play.Frame();
@@ -53,6 +54,13 @@ public class MultiplayerSessionTests
         Assert.True(PhotonNetwork.isMasterClient && LC.playing_multiplayer && !PhotonNetwork.offlineMode);
         Assert.False(IC.StartMenu.activeSelf);
         Assert.Single(LC.Implements);
+        Assert.Single(LC.Vehicles);
+        Assert.Single(PhotonNetwork.room.players);
+        Assert.Single(Object.FindObjectsOfType<PhotonView>(), v => v.name == "PlayerCapsule");
+        PhotonNetwork.PlayerJoins("Bob");
+        PhotonNetwork.PlayerJoins("Cy");
+        PhotonNetwork.PlayerJoins("Di");
+        Assert.Null(PhotonNetwork.PlayerJoins("Ed"));
         Assert.False(LC.MC.PlayerCapsule.GetComponent<MeshRenderer>().enabled);
         Assert.False(LC.MC.PlayerCapsule.transform.GetChild(0).gameObject.activeSelf);
         Play.NoErrors();
@@ -62,7 +70,7 @@ public class MultiplayerSessionTests
     public void JoinsARoomByItsCodeOrFallsBackOffline()
     {
         LevelController LC = Level.Build();
-        PhotonNetwork.HostElsewhere("ABCD", "Host");
+        Room abcd = PhotonNetwork.HostElsewhere("ABCD", "Host");
         Level.Run(0.1f);
         InterfaceController IC = LC.IC;
         IC.JoinGameIDInput.text = "AB";
@@ -84,6 +92,12 @@ public class MultiplayerSessionTests
         Assert.True(IC.StartMenu.activeSelf);
 
         IC.JoinGameIDInput.text = "abcd";
+        abcd.players.AddRange(new[] { new PhotonPlayer("Cy"), new PhotonPlayer("Di"), new PhotonPlayer("Ed") });
+        IC.JoinMPGame();
+        Level.Run(0.2f);
+        Assert.Equal("Failed to Join: Game full", IC.SM_Status.text);
+        abcd.players.RemoveRange(1, 3);
+        IC.JoinMPGame();
         IC.JoinMPGame();
         Level.Run(0.2f);
         Assert.Equal("ABCD", PhotonNetwork.room.name);

@@ -200,10 +200,10 @@ public class ImplementController : MonoBehaviour
         
 
 
-            if (transform.position.x > 1024 || transform.position.z > 1024 || transform.position.x < 0 || transform.position.z < 0)
+            if (transform.position.x >= 1024 || transform.position.z >= 1024 || transform.position.x < 0 || transform.position.z < 0)
         {
-            // Anything that leaves the 0..1024 square on x or z is sent back home, which also
-            // keeps the field grid index below in range.
+            // Anything that leaves the square from 0 up to (not including) 1024 on x or z is sent
+            // back home, which also keeps the field grid index below in range.
             LC.IC.ResetEquipmentHome(null, this);
 
             
@@ -244,7 +244,7 @@ public class ImplementController : MonoBehaviour
         {
             // The map is 1024 units on a side, split into a 4x4 grid of field controllers indexed
             // 4*column(x)+row(z); for example x=300, z=800 gives 4*1+3 = index 7. Positions
-            // outside 0..1024 are reset home earlier in this frame, so the index stays in 0..15 as
+            // outside 0 up to 1024 are reset home earlier in this frame, so the index stays in 0..15 as
             // long as that reset has moved the object.
             FC = LC.FieldControllers[4 * Mathf.FloorToInt((transform.position.x - 0) / 1024 * 4) + Mathf.FloorToInt((transform.position.z - 0) / 1024 * 4)];
             if (!no_crop_destruction && FC != null)
