@@ -46,8 +46,9 @@ public class HandlerTests
     public void HitchesAnImplementASecondImplementAndALowboy()
     {
         LevelController LC = Level.Build();
-        ImplementController lowboy = Level.AddImplement("Lowboy", Level.home + new Vector3(1.953f, 0f, -39.07f), ImplementController.EquipmentType.trailer, ImplementController.HitchType.trailer_RGN);
-        lowboy.transform.rotation = Quaternion.Euler(0f, 10f, 0f);
+        // Turned 45 degrees, the lowboy's hitch is in reach only until its yaw is matched.
+        ImplementController lowboy = Level.AddImplement("Lowboy", Level.home + new Vector3(0.886f, 0f, -38.514f), ImplementController.EquipmentType.trailer, ImplementController.HitchType.trailer_RGN);
+        lowboy.transform.rotation = Quaternion.Euler(0f, 45f, 0f);
         ImplementController wagon = Level.AddImplement("Wagon", Level.home + new Vector3(2f, 0f, -39.2f), ImplementController.EquipmentType.trailer, ImplementController.HitchType.tongue);
         Play.Start(LC);
         InterfaceController IC = LC.IC;

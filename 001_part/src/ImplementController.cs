@@ -656,23 +656,24 @@ public class ImplementController : MonoBehaviour
     /// </summary>
     public IEnumerator ConnectLowboy(bool mp_sync)
     {
+        // Held here because Update may clear nearby_trailer between physics ticks.
+        ImplementController trailer = nearby_trailer;
         yield return new WaitForFixedUpdate();
 
-        if (nearby_trailer != null)
+        if (trailer != null)
         {
-            nearby_trailer.attachment_rb.rotation = Quaternion.Euler(nearby_trailer.attachment_rb.rotation.eulerAngles.x, attachment_rb.rotation.eulerAngles.y, nearby_trailer.attachment_rb.rotation.eulerAngles.z);
+            trailer.attachment_rb.rotation = Quaternion.Euler(trailer.attachment_rb.rotation.eulerAngles.x, attachment_rb.rotation.eulerAngles.y, trailer.attachment_rb.rotation.eulerAngles.z);
             yield return new WaitForFixedUpdate();
 
-            Rigidbody RB = nearby_trailer.attachment_rb;
-            Transform KC = nearby_trailer.transform;
-            KC.position += new Vector3(wagon_hitch.position.x - nearby_trailer.hitch.position.x, 0, wagon_hitch.position.z - nearby_trailer.hitch.position.z);
+            Rigidbody RB = trailer.attachment_rb;
+            Transform KC = trailer.transform;
+            KC.position += new Vector3(wagon_hitch.position.x - trailer.hitch.position.x, 0, wagon_hitch.position.z - trailer.hitch.position.z);
 
 
             RB.position = KC.position;
 
             yield return new WaitForFixedUpdate();
-            // nearby_trailer is rechecked because Update may clear it between physics ticks.
-            if (nearby_trailer != null)
+            if (trailer != null)
             {
 
 
@@ -680,9 +681,9 @@ public class ImplementController : MonoBehaviour
                 CJ = gameObject.AddComponent<ConfigurableJoint>();
                 CJ.anchor = transform.InverseTransformPoint(wagon_hitch.position);
                 CJ.autoConfigureConnectedAnchor = true;
-                CJ.connectedAnchor = nearby_trailer.attachment_rb.transform.InverseTransformPoint(nearby_trailer.hitch.position);
-                connected_anchor_pos = nearby_trailer.attachment_rb.transform.InverseTransformPoint(nearby_trailer.hitch.position);
-                CJ.connectedBody = nearby_trailer.attachment_rb;
+                CJ.connectedAnchor = trailer.attachment_rb.transform.InverseTransformPoint(trailer.hitch.position);
+                connected_anchor_pos = trailer.attachment_rb.transform.InverseTransformPoint(trailer.hitch.position);
+                CJ.connectedBody = trailer.attachment_rb;
                 CJ.enableCollision = false;
 
                 CJ.xMotion = ConfigurableJointMotion.Locked;
@@ -693,9 +694,9 @@ public class ImplementController : MonoBehaviour
                 CJ.angularZMotion = ConfigurableJointMotion.Locked;
 
 
-                nearby_trailer.connected_vehicle = connected_vehicle;
-                nearby_trailer.is_connected = true;
-                connected_trailer = nearby_trailer;
+                trailer.connected_vehicle = connected_vehicle;
+                trailer.is_connected = true;
+                connected_trailer = trailer;
                 connected_trailer.is_second_implement = true;
 
                 // The lowboy stays kinematic for two more physics ticks after locking so the joint
