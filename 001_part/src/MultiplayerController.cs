@@ -324,7 +324,8 @@ public class MultiplayerController : MonoBehaviour
 				}
 				if (!PlayersLatestField.ContainsKey(newPlayer.ID))
 				{
-					PlayersLatestField.Add(newPlayer.ID, GetFieldNumber(new Vector3(296.761f, 26f, 331.376f)));
+					//no field yet, so the first pass sends this player a full update
+					PlayersLatestField.Add(newPlayer.ID, -1);
 				}
 				StartCoroutine(InitialConnectSync(newPlayer));
 			}
