@@ -36,16 +36,16 @@ public class LiquidManureLoadTrigger : MonoBehaviour {
 
     void OnTriggerStay(Collider other) {
         // A pump only works while a vehicle is connected to its implement; the hog barn is drained
-        // first, the feed lot only when no hog barn is set.
+        // first, the feed lot only when no hog barn is set; each needs a full 10 to give.
         if (is_pump && IC.connected_vehicle != null) {
             LiquidManureLoadTrigger LMLT = other.gameObject.GetComponent<LiquidManureLoadTrigger>();
             if (LMLT) {
-                if (HBC != null && HBC.manure_level > 0) {
+                if (HBC != null && HBC.manure_level >= 10) {
                     if (LMLT.ReceiveManure()) {
                         HBC.manure_level -= 10;
                         PS_timer = 1f;
                     }
-                } else if (FLC != null && FLC.manure_level > 0f) {
+                } else if (FLC != null && FLC.manure_level >= 10f) {
                     if (LMLT.ReceiveManure()) {
                         FLC.manure_level -= 10f;
                         PS_timer = 1f;
