@@ -120,6 +120,12 @@ public class StandardAssetTests
         Assert.Equal(1.414f, CrossPlatformInputManager.GetAxis("Vertical"), 3);
         touch_pad.OnPointerUp(new PointerEventData { pointerId = 0 });
         Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Horizontal"));
+        // A second finger steers after the first, elsewhere on the screen, is lifted.
+        touch_pad.OnPointerDown(new PointerEventData { pointerId = 1 });
+        Input.touches = new[] { new Touch { fingerId = 1, position = new Vector2(860f, 440f) } };
+        Play.Frame();
+        Assert.Equal(-1.414f, CrossPlatformInputManager.GetAxis("Horizontal"), 3);
+        touch_pad.OnPointerUp(new PointerEventData { pointerId = 1 });
 
         Input.touches = new[] { new Touch { position = new Vector2(830f, 540f), deltaPosition = new Vector2(20f, 0f) }, new Touch { position = new Vector2(1090f, 540f), deltaPosition = new Vector2(-20f, 0f) } };
         touch_pad.sensitivityMultiplier = 1f;

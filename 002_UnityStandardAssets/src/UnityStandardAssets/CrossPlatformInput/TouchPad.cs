@@ -233,17 +233,18 @@ namespace UnityStandardAssets.CrossPlatformInput
                 return;
             }
 
-            // m_Id indexes Input.touches here, and it is -1 while no pointer is held.
-            if (Input.touchCount >= m_Id + 1 && m_Id != -1)
+            // m_Id is the held finger's id, -1 while no pointer is held; its touch is looked up by id.
+            int index = System.Array.FindIndex(Input.touches, touch => touch.fingerId == m_Id);
+            if (index != -1)
             {
                 if (controlStyle == ControlStyle.Swipe)
                 {
                     // The previous frame's touch becomes the centre, so the output follows the
                     // direction of motion between frames.
                     m_Center = m_PreviousTouchPos;
-                    m_PreviousTouchPos = Input.touches[m_Id].position;
+                    m_PreviousTouchPos = Input.touches[index].position;
                 }
-                Vector2 pointerDelta = new Vector2(Input.touches[m_Id].position.x - m_Center.x, Input.touches[m_Id].position.y - m_Center.y).normalized;
+                Vector2 pointerDelta = new Vector2(Input.touches[index].position.x - m_Center.x, Input.touches[index].position.y - m_Center.y).normalized;
                 pointerDelta.x *= Xsensitivity * (1920f / Screen.width) * sensitivityMultiplier;
                 pointerDelta.y *= Ysensitivity * (1920f / Screen.width) * sensitivityMultiplier;
                 UpdateVirtualAxes(new Vector3(pointerDelta.x, pointerDelta.y, 0));
