@@ -17,13 +17,13 @@ public sealed class ES2_Transform : ES2Type {
 		writer.Write(component.localPosition);
 		writer.Write(component.localRotation);
 		writer.Write(component.localScale);
-		writer.writer.Write(((Component)component).tag);
+		writer.writer.Write(component.tag);
 	}
 
 	public override object Read(ES2Reader reader) {
-		Transform orCreate = GetOrCreate<Transform>();
-		Read(reader, (Component)(object)orCreate);
-		return orCreate;
+		Transform component = GetOrCreate<Transform>();
+		Read(reader, component);
+		return component;
 	}
 
 	public override void Read(ES2Reader reader, object c) {
@@ -53,7 +53,7 @@ public sealed class ES2_Transform : ES2Type {
 					break;
 
 				case 3:
-					((Component)component).tag = reader.reader.ReadString();
+					component.tag = reader.reader.ReadString();
 					break;
 
 				default:
