@@ -246,7 +246,7 @@ public class ImplementController : MonoBehaviour
             // 4*column(x)+row(z); for example x=300, z=800 gives 4*1+3 = index 7. Positions
             // outside 0 up to 1024 are reset home earlier in this frame, so the index stays in 0..15 as
             // long as that reset has moved the object.
-            FC = LC.FieldControllers[4 * Mathf.FloorToInt((transform.position.x - 0) / 1024 * 4) + Mathf.FloorToInt((transform.position.z - 0) / 1024 * 4)];
+            FC = LC.FieldControllers[4 * Mathf.FloorToInt(transform.position.x / 1024 * 4) + Mathf.FloorToInt(transform.position.z / 1024 * 4)];
             if (!no_crop_destruction && FC != null)
             {
                 if (VP != null)
@@ -459,8 +459,8 @@ public class ImplementController : MonoBehaviour
             }
             // Unlike the mass formula this divides by max_storage directly, so fill visuals expect
             // max_storage above zero whenever grain_texture is set.
-            grain_texture.localScale = Vector3.Lerp(grain_min_scale, grain_max_scale, (float)storage / (float)max_storage);
-            grain_texture.localPosition = Vector3.Lerp(grain_min_pos, grain_max_pos, (float)storage / (float)max_storage);
+            grain_texture.localScale = Vector3.Lerp(grain_min_scale, grain_max_scale, (float)storage / max_storage);
+            grain_texture.localPosition = Vector3.Lerp(grain_min_pos, grain_max_pos, (float)storage / max_storage);
         }
 
         if(VP != null)
@@ -665,12 +665,10 @@ public class ImplementController : MonoBehaviour
             trailer.attachment_rb.rotation = Quaternion.Euler(trailer.attachment_rb.rotation.eulerAngles.x, attachment_rb.rotation.eulerAngles.y, trailer.attachment_rb.rotation.eulerAngles.z);
             yield return new WaitForFixedUpdate();
 
-            Rigidbody RB = trailer.attachment_rb;
-            Transform KC = trailer.transform;
-            KC.position += new Vector3(wagon_hitch.position.x - trailer.hitch.position.x, 0, wagon_hitch.position.z - trailer.hitch.position.z);
+            trailer.transform.position += new Vector3(wagon_hitch.position.x - trailer.hitch.position.x, 0, wagon_hitch.position.z - trailer.hitch.position.z);
 
 
-            RB.position = KC.position;
+            trailer.attachment_rb.position = trailer.transform.position;
 
             yield return new WaitForFixedUpdate();
             if (trailer != null)
