@@ -925,13 +925,13 @@ public partial class InterfaceController : MonoBehaviour
         header_day_text.text = LC.weather.MonthNames[LC.weather.monthCounter - 1].Substring(0, 3) + " " + LC.weather.dayCounter;
         // Converts to a 12-hour clock with no AM/PM. For example, hour 0 shows 12, hour 13 shows 1
         // and hour 12 shows 12.
-        int active_hour_count = (int)(LC.weather.hourCounter % 12);
+        int clock_hour = LC.weather.hourCounter % 12;
 
-        if (active_hour_count == 0)
+        if (clock_hour == 0)
         {
-            active_hour_count = 12;
+            clock_hour = 12;
         }
-        header_clock_text.text = active_hour_count.ToString() + ":" + LC.weather.minuteCounter.ToString("00");
+        header_clock_text.text = clock_hour.ToString() + ":" + LC.weather.minuteCounter.ToString("00");
 
         if (LC.playing_multiplayer && !PhotonNetwork.isMasterClient)
         {
