@@ -17,16 +17,16 @@ public class MPTest : MonoBehaviour {
         byte[] itemBytes = new byte[(ushort_arr.GetLength(0) * ushort_arr.GetLength(1)) * sizeof(ushort)];
 
         System.Buffer.BlockCopy(ushort_arr, 0, itemBytes, 0, itemBytes.Length);
-        byte[] c = MultiplayerController.Compress(itemBytes);
-        byte[] e = MultiplayerController.Decompress(c);
+        byte[] compressed = MultiplayerController.Compress(itemBytes);
+        byte[] decompressed = MultiplayerController.Decompress(compressed);
         Debug.Log(itemBytes.Length);
-        Debug.Log(c.Length);
-        Debug.Log(e.Length);
+        Debug.Log(compressed.Length);
+        Debug.Log(decompressed.Length);
 
         ushort[,] ret_arr = new ushort[256, 256];
 
         // Copies no more than the grid holds, so a larger output cannot overflow it.
-        System.Buffer.BlockCopy(e, 0, ret_arr, 0, System.Math.Min(ret_arr.GetLength(0) * ret_arr.GetLength(1) * sizeof(ushort), e.Length));
+        System.Buffer.BlockCopy(decompressed, 0, ret_arr, 0, System.Math.Min(ret_arr.GetLength(0) * ret_arr.GetLength(1) * sizeof(ushort), decompressed.Length));
 
         for (int i = 0; i < 2; i++) {
             for (int j = 0; j < 2; j++) {
